@@ -124,9 +124,9 @@ public static class Host
         }
         else if (command == "show" && script != null && parts.Length == 1)
         {
-            foreach (FieldInfo field in script.GetType().GetFields().Where(f => f.FieldType.IsPrimitive))
+            foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             {
-                Console.WriteLine(script.name + "." + field.Name + " = " + field.GetValue(script));
+                Console.WriteLine(script.name + "." + field.Name + " = " + (field.GetValue(script) ?? "null"));
             }
         }
         else
