@@ -40,11 +40,14 @@ public class GameTests
     }
 
     /// <summary>
-    /// Taps the cued side, then lets one frame pass for Update to count the stage.
+    /// Taps the cued side, each time letting one frame pass for Update to count the stage.
     /// </summary>
-    private static void Hit()
+    private static void Hit(int times = 1)
     {
-        Run(Attack.randomNumber1 == 1 ? "click LeftAttack" : "click RightAttack", "wait 0.02");
+        for (int i = 0; i < times; i++)
+        {
+            Run(Attack.randomNumber1 == 1 ? "click LeftAttack" : "click RightAttack", "wait 0.02");
+        }
     }
 
     private static string WrongSide => Attack.randomNumber1 == 1 ? "click RightAttack" : "click LeftAttack";
@@ -107,18 +110,12 @@ public class GameTests
         Run("click StartToBtn");
         Hit();
         Assert.Equal(0.8f, Get<Image>("HealthBar").fillAmount, 3);
-        for (int i = 1; i < 5; i++)
-        {
-            Hit();
-        }
+        Hit(4);
         Assert.Equal((2, 0f, 1f), (Attack.CurrentLevel, Attack.CurrentNum, Get<Image>("HealthBar").fillAmount));
         Assert.Equal((false, true), (Get<Image>("Level1").enabled, Get<Image>("Level2").enabled));
         Assert.True(Get<Image>("Flash").enabled);
         Assert.Contains("LevelNext.Play()", Lines());
-        for (int i = 0; i < 10 + 15 + 19; i++)
-        {
-            Hit();
-        }
+        Hit(10 + 15 + 19);
         Assert.Equal(4, Attack.CurrentLevel);
         Assert.False(Get<GameObject>("Fail").activeSelf);
         Hit();
@@ -129,18 +126,12 @@ public class GameTests
     public void HealStepsBackOneStageOnlyOnce()
     {
         Run("click StartToBtn");
-        for (int i = 0; i < 6; i++)
-        {
-            Hit();
-        }
+        Hit(6);
         Run("click AddHealth", "wait 0.02");
         Assert.Equal((1, 0f), (Attack.CurrentLevel, Attack.CurrentNum));
         Assert.False(Get<Button>("AddHealth").interactable);
         Assert.Contains("Weapon2Anim.SetTrigger(ClickOff)", Lines());
-        for (int i = 0; i < 5; i++)
-        {
-            Hit();
-        }
+        Hit(5);
         Run("click AddHealth", "wait 0.02");
         Assert.Equal(2, Attack.CurrentLevel);
     }
@@ -225,15 +216,9 @@ public class GameTests
     public void FullGaugeGivesSevenSecondsInWhichEitherSideScores()
     {
         Run("click StartToBtn");
-        for (int i = 0; i < 4; i++)
-        {
-            Hit();
-        }
+        Hit(4);
         Assert.Equal(36f, Get<Image>("mask").rectTransform.sizeDelta.y, 3);
-        for (int i = 0; i < 7; i++)
-        {
-            Hit();
-        }
+        Hit(7);
         Assert.Equal(10, Attack.MaxComboNum);
         Assert.True(Get<Button>("MaxBtn").interactable);
         Assert.Contains("MaxAnim.SetTrigger(ClickMax)", Lines());
@@ -291,10 +276,7 @@ public class GameTests
     public void PauseHoldsThePowerUpAndTheCues()
     {
         Run("click StartToBtn");
-        for (int i = 0; i < 10; i++)
-        {
-            Hit();
-        }
+        Hit(10);
         Run("click MaxBtn", "click PauseBtn");
         int cues = Cues();
         Run("wait 8");
