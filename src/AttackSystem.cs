@@ -327,7 +327,7 @@ public class AttackSystem : MonoBehaviour
     private void InspectPortrait()
     {
         // Yields 2, 3 or 4, one value per portrait sprite.
-        LevelRandom = (Random.Range(2, 5));
+        LevelRandom = Random.Range(2, 5);
         if (LevelRandom == 2)
         {
             InspectImg.sprite = Inspect1;
