@@ -227,7 +227,7 @@ public class AttackSystem : MonoBehaviour
         }
     }
 
-    //协程(队职)
+    //协程(随机)
     public IEnumerator DisplayrandomNumber1() 
     {
         while (true)
