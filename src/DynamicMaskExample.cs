@@ -54,10 +54,10 @@ public class DynamicMaskExample : MonoBehaviour
 
     void MaxBtnOnClick()
     {
-        MaxCoroutine = StartCoroutine(SetBoolATrue());
+        MaxCoroutine = StartCoroutine(SetMaxBoolTrue());
     }
 
-    IEnumerator SetBoolATrue()
+    IEnumerator SetMaxBoolTrue()
     {
         MaxBool = true;
         FireAnim.SetTrigger("ClickOn");
