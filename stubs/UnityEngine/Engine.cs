@@ -15,7 +15,7 @@ namespace UnityEngine
         private static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 
         /// <summary>
-        /// Starts the engine afresh on the first scene; buildScene makes a scene's behaviours by name.
+        /// Starts the engine afresh on the first scene; sceneBuilder makes a scene's behaviours by name.
         /// </summary>
         public static void Boot(Func<string, List<MonoBehaviour>> sceneBuilder, string firstScene)
         {
