@@ -112,11 +112,11 @@ public class AttackSystem : MonoBehaviour
         InspectOpen.onClick.AddListener(InspectOpenOnClickd);
         InspectCancel.onClick.AddListener(InspectCancelOnClickd);
 
-        AttackTipsCoroutine = StartCoroutine(DisplayrandomNumber1());
-        
         // Both tip images start fully transparent; the cue coroutine makes one of them visible.
         SetLeftAttackTipsOpacity(0f);
         SetRightAttackTipsOpacity(0f);
+        
+        AttackTipsCoroutine = StartCoroutine(DisplayrandomNumber1());
 
         hitImage.enabled = false;
         

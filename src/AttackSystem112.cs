@@ -102,9 +102,9 @@ public class AttackSystem112 : MonoBehaviour
         InspectOpen.onClick.AddListener(InspectOpenOnClickd);
         InspectCancel.onClick.AddListener(InspectCancelOnClickd);
 
-        AttackTipsCoroutine = StartCoroutine(DisplayrandomNumber1());
         SetLeftAttackTipsOpacity(0f);
         SetRightAttackTipsOpacity(0f);
+        AttackTipsCoroutine = StartCoroutine(DisplayrandomNumber1());
 
         hitImage.enabled = false;
         Level1.enabled = true;
