@@ -279,6 +279,7 @@ public class AttackSystem : MonoBehaviour
             yield return new WaitForSeconds(0.7f);
             
             Combo = 0;
+            CombNum.text = Combo.ToString();
         }
     }
     
@@ -398,6 +399,7 @@ public class AttackSystem : MonoBehaviour
             
             Debug.Log("左防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
 
@@ -476,6 +478,7 @@ public class AttackSystem : MonoBehaviour
             }
             Debug.Log("右防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
         
