@@ -262,6 +262,7 @@ public class AttackSystem112 : MonoBehaviour
             // Combo resets after each wait, so a combo only survives if a hit restarts this
             // coroutine before 0.5 s pass.
             Combo = 0;
+            CombNum.text = Combo.ToString();
 
         }
 
@@ -354,6 +355,7 @@ public class AttackSystem112 : MonoBehaviour
             }
             Debug.Log("左防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
         else if (randomNumber1 == 2 && !ScriptD.MaxBool)
@@ -368,6 +370,7 @@ public class AttackSystem112 : MonoBehaviour
             }
             Debug.Log("左防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
         if (ScriptD.MaxBool)
@@ -426,6 +429,7 @@ public class AttackSystem112 : MonoBehaviour
             }
             Debug.Log("右防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
         else if (randomNumber1 == 1 && !ScriptD.MaxBool)
@@ -440,6 +444,7 @@ public class AttackSystem112 : MonoBehaviour
             }
             Debug.Log("右防御");
             Combo = 0;
+            CombNum.text = Combo.ToString();
             MissSound.Play();
         }
         if (ScriptD.MaxBool)
