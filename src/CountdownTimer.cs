@@ -84,6 +84,7 @@ public class CountdownTimer : MonoBehaviour
         {
             ShootingAnim.SetTrigger("ClickOff");
             CurrentBellet = 3;
+            CurrentBulletTxt.text = CurrentBellet.ToString();
             ScriptM.AttackTipsCoroutine = StartCoroutine(ScriptM.DisplayrandomNumber1());
         }
     }
@@ -116,6 +117,7 @@ public class CountdownTimer : MonoBehaviour
     {
         ShootingAnim.SetTrigger("ClickOff");
         CurrentBellet = 3;
+        CurrentBulletTxt.text = CurrentBellet.ToString();
         ScriptM.AttackTipsCoroutine = StartCoroutine(ScriptM.DisplayrandomNumber1());
     }
 
